@@ -1,0 +1,62 @@
+using System;
+using System.Globalization;
+using System.Threading;
+using Microsoft.Practices.EnterpriseLibrary.Logging;
+using Velranex.Practices.EnterpriseLibrary.Logging.TraceListeners;
+
+namespace Velranex.Practices.EnterpriseLibrary.Maps
+{
+    internal static class LogEntryToExceptionLogTable
+    {
+        public static ExceptionLogTable ToExceptionLogTable(this string logEntry, string source, string type)
+        {
+            var exceptionLogTable = new ExceptionLogTable
+            {
+                PartitionKey = type,
+                RowKey = Guid.NewGuid().ToString(),
+                Source = source,
+                Type = type,
+                LogMessage = logEntry,
+                Win32ThreadId = Thread.CurrentThread.ManagedThreadId.ToString(CultureInfo.InvariantCulture),
+            };
+            return exceptionLogTable;
+        }
+
+        public static ExceptionLogTable ToExceptionLogTable(this LogEntry logEntry, string source, string type)
+        {
+            var exceptionLogTable = new ExceptionLogTable
+            {
+                PartitionKey = logEntry.Severity.ToString(),
+                RowKey = GetRowKey(logEntry.MachineName, logEntry.EventId),
+                Source = source,
+                Type = type,
+                ActivityId = logEntry.ActivityIdString,
+                AppDomainName = logEntry.AppDomainName,
+                EventId = logEntry.EventId,
+                LoggedSeverity = logEntry.LoggedSeverity,
+                MachineName = logEntry.MachineName,
+                ManagedThreadName = logEntry.ManagedThreadName,
+                Priority = logEntry.Priority,
+                ProcessId = logEntry.ProcessId,
+                ProcessName = logEntry.ProcessName,
+                RelatedActivityId = Guid.TryParse(logEntry.RelatedActivityId.ToString(), out var relatedActivityId)
+                    ? relatedActivityId.ToString()
+                    : Guid.Empty.ToString(),
+                Severity = logEntry.Severity.ToString(),
+                LogMessage = logEntry.Message,
+                TimeStampString = logEntry.TimeStampString,
+                Title = logEntry.Title,
+                Win32ThreadId = Thread.CurrentThread.ManagedThreadId.ToString(CultureInfo.InvariantCulture),
+            };
+
+            return exceptionLogTable;
+        }
+
+        internal static string GetRowKey(string machineName, int eventId)
+        {
+            long reverseTicks = DateTime.UtcNow.Ticks;
+            var rowKey = string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", machineName, reverseTicks.ToString("D20"), eventId);
+            return rowKey;
+        }
+    }
+}
