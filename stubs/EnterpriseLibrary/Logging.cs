@@ -85,7 +85,7 @@ namespace Microsoft.Practices.EnterpriseLibrary.Logging.Formatters
             return this.template
                 .Replace("{title}", log.Title)
                 .Replace("{message}", log.Message)
-                .Replace("{severity}", log.Severity.ToString());
+                .Replace("{severity}", log.LoggedSeverity);
         }
     }
 }

@@ -73,7 +73,7 @@ namespace Velranex.Practices.EnterpriseLibrary.Tests
 
         private DynamicTableEntity ReadRow(string partitionKey, string property, string value)
         {
-            var table = CloudStorageAccount.Parse("UseDevelopmentStorage=true").CreateCloudTableClient()
+            var table = CloudStorageAccount.Parse(ConfigurationManager.AppSettings["ExceptionManagerLogConnectionString"]).CreateCloudTableClient()
                 .GetTableReference(ConfigurationManager.AppSettings["ExceptionManagerLogTableName"]);
             var query = new TableQuery<DynamicTableEntity>().Where(TableQuery.CombineFilters(
                 TableQuery.GenerateFilterCondition("PartitionKey", QueryComparisons.Equal, partitionKey),
