@@ -7,6 +7,7 @@ using Microsoft.Practices.EnterpriseLibrary.Logging.Formatters;
 using Microsoft.WindowsAzure.Storage;
 using Microsoft.WindowsAzure.Storage.Table;
 using Velranex.Practices.EnterpriseLibrary.Logging.TraceListeners;
+using Velranex.Practices.EnterpriseLibrary.Maps;
 using Xunit;
 
 namespace Velranex.Practices.EnterpriseLibrary.Tests
@@ -34,6 +35,15 @@ namespace Velranex.Practices.EnterpriseLibrary.Tests
             Assert.Equal("Error: " + title + " - boom", row["LogMessage"].StringValue);
             Assert.Equal("TestSource", row["Source"].StringValue);
             Assert.Equal("Critical", row["Type"].StringValue);
+            Assert.Equal("boom", entry.Message);
+        }
+
+        [Fact]
+        public void RowKeysForTheSameMachineAndEventIdDifferWithinOneClockTick()
+        {
+            var rowKeys = Enumerable.Range(0, 100).Select(i => LogEntryToExceptionLogTable.GetRowKey("vm", 7));
+
+            Assert.Equal(100, rowKeys.Distinct().Count());
         }
 
         [Fact]

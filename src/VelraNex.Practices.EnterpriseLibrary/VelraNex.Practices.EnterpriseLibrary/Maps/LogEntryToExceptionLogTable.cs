@@ -8,6 +8,13 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
 {
     internal static class LogEntryToExceptionLogTable
     {
+        private static readonly object RowKeyLock = new object();
+
+        /// <summary>
+        ///   The ticks of the last row key, so that no two row keys get the same ticks.
+        /// </summary>
+        private static long lastTicks;
+
         public static ExceptionLogTable ToExceptionLogTable(this string logEntry, string source, string type)
         {
             var exceptionLogTable = new ExceptionLogTable
@@ -54,7 +61,12 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
 
         internal static string GetRowKey(string machineName, int eventId)
         {
-            long reverseTicks = DateTime.UtcNow.Ticks;
+            long reverseTicks;
+            lock (RowKeyLock)
+            {
+                reverseTicks = lastTicks = Math.Max(DateTime.UtcNow.Ticks, lastTicks + 1);
+            }
+
             var rowKey = string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", machineName, reverseTicks.ToString("D20"), eventId);
             return rowKey;
         }

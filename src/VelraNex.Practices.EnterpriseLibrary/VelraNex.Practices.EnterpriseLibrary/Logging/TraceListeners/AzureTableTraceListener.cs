@@ -85,8 +85,8 @@ namespace Velranex.Practices.EnterpriseLibrary.Logging.TraceListeners
             {
                 var logEntry = (LogEntry)data;
                 var message = this.Formatter.Format(logEntry);
-                logEntry.Message = message;
                 var logTable = logEntry.ToExceptionLogTable(source, eventType.ToString());
+                logTable.LogMessage = message;
                 this.tableWriter.Write(logTable);
             }
             else
