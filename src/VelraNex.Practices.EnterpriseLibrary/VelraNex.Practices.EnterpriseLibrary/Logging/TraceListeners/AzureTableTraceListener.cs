@@ -48,12 +48,12 @@ namespace Velranex.Practices.EnterpriseLibrary.Logging.TraceListeners
             var tableWriterFactory = new AzureTableWriterFactory();
             this.tableWriter = tableWriterFactory.Create();
             string tableName = ConfigurationManager.AppSettings[AzureTableNameAppSettingKeyName];
-            string szConnectionString = ConfigurationManager.AppSettings[AzureStorageConnectionAppSettingKeyName];
+            string connectionString = ConfigurationManager.AppSettings[AzureStorageConnectionAppSettingKeyName];
 
             this.AzureTableName = string.IsNullOrWhiteSpace(tableName) ? DefaultAzureTableName : tableName;
-            this.AzureContainerConnectionString = string.IsNullOrWhiteSpace(szConnectionString)
+            this.AzureContainerConnectionString = string.IsNullOrWhiteSpace(connectionString)
                 ? containerConnectionString
-                : szConnectionString;
+                : connectionString;
 
             tableWriter.ConnectionString = this.AzureContainerConnectionString;
             tableWriter.TableName = this.AzureTableName;
