@@ -61,13 +61,13 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
 
         internal static string GetRowKey(string machineName, int eventId)
         {
-            long reverseTicks;
+            long ticks;
             lock (RowKeyLock)
             {
-                reverseTicks = lastTicks = Math.Max(DateTime.UtcNow.Ticks, lastTicks + 1);
+                ticks = lastTicks = Math.Max(DateTime.UtcNow.Ticks, lastTicks + 1);
             }
 
-            var rowKey = string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", machineName, reverseTicks.ToString("D20"), eventId);
+            var rowKey = string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", machineName, ticks.ToString("D20"), eventId);
             return rowKey;
         }
     }
