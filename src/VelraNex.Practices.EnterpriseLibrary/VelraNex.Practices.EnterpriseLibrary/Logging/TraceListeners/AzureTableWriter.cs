@@ -23,8 +23,8 @@ namespace Velranex.Practices.EnterpriseLibrary.Logging.TraceListeners
             CloudTableClient tableClient = storageAccount.CreateCloudTableClient();
             CloudTable table = tableClient.GetTableReference(this.TableName);
             table.CreateIfNotExists();
-            TableOperation bulkOperation = TableOperation.Insert(item);
-            table.Execute(bulkOperation);
+            TableOperation insertOperation = TableOperation.Insert(item);
+            table.Execute(insertOperation);
         }
 
         public async Task WriteAsync(ExceptionLogTable item, CancellationToken cancellationToken)
@@ -33,8 +33,8 @@ namespace Velranex.Practices.EnterpriseLibrary.Logging.TraceListeners
             CloudTableClient tableClient = storageAccount.CreateCloudTableClient();
             CloudTable table = tableClient.GetTableReference(this.TableName);
             await table.CreateIfNotExistsAsync(cancellationToken);
-            TableOperation bulkOperation = TableOperation.Insert(item);
-            await table.ExecuteAsync(bulkOperation, cancellationToken);
+            TableOperation insertOperation = TableOperation.Insert(item);
+            await table.ExecuteAsync(insertOperation, cancellationToken);
         }
 
         #endregion
