@@ -15,7 +15,7 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
         /// </summary>
         private static long lastTicks;
 
-        public static ExceptionLogTable ToExceptionLogTable(this string logEntry, string source, string type)
+        public static ExceptionLogTable ToExceptionLogTable(this string message, string source, string type)
         {
             var exceptionLogTable = new ExceptionLogTable
             {
@@ -23,7 +23,7 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
                 RowKey = Guid.NewGuid().ToString(),
                 Source = source,
                 Type = type,
-                LogMessage = logEntry,
+                LogMessage = message,
                 Win32ThreadId = Thread.CurrentThread.ManagedThreadId.ToString(CultureInfo.InvariantCulture),
             };
             return exceptionLogTable;
