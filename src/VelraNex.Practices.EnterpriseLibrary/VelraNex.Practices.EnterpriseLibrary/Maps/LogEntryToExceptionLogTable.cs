@@ -17,7 +17,7 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
 
         public static ExceptionLogTable ToExceptionLogTable(this string message, string source, string type)
         {
-            var exceptionLogTable = new ExceptionLogTable
+            return new ExceptionLogTable
             {
                 PartitionKey = type,
                 RowKey = Guid.NewGuid().ToString(),
@@ -26,12 +26,11 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
                 LogMessage = message,
                 Win32ThreadId = Thread.CurrentThread.ManagedThreadId.ToString(CultureInfo.InvariantCulture),
             };
-            return exceptionLogTable;
         }
 
         public static ExceptionLogTable ToExceptionLogTable(this LogEntry logEntry, string source, string type)
         {
-            var exceptionLogTable = new ExceptionLogTable
+            return new ExceptionLogTable
             {
                 PartitionKey = logEntry.Severity.ToString(),
                 RowKey = GetRowKey(logEntry.MachineName, logEntry.EventId),
@@ -55,8 +54,6 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
                 Title = logEntry.Title,
                 Win32ThreadId = Thread.CurrentThread.ManagedThreadId.ToString(CultureInfo.InvariantCulture),
             };
-
-            return exceptionLogTable;
         }
 
         internal static string GetRowKey(string machineName, int eventId)
@@ -67,8 +64,7 @@ namespace Velranex.Practices.EnterpriseLibrary.Maps
                 ticks = lastTicks = Math.Max(DateTime.UtcNow.Ticks, lastTicks + 1);
             }
 
-            var rowKey = string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", machineName, ticks.ToString("D20"), eventId);
-            return rowKey;
+            return string.Format(CultureInfo.InvariantCulture, "{0}_{1}_{2}", machineName, ticks.ToString("D20"), eventId);
         }
     }
 }

@@ -45,8 +45,7 @@ namespace Velranex.Practices.EnterpriseLibrary.Logging.TraceListeners
                 throw new ArgumentNullException("containerConnectionString");
             }
 
-            var tableWriterFactory = new AzureTableWriterFactory();
-            this.tableWriter = tableWriterFactory.Create();
+            this.tableWriter = new AzureTableWriterFactory().Create();
             string tableName = ConfigurationManager.AppSettings[AzureTableNameAppSettingKeyName];
             string connectionString = ConfigurationManager.AppSettings[AzureStorageConnectionAppSettingKeyName];
 
